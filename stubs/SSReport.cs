@@ -1,5 +1,4 @@
-// A plain stand-in for the SSReport report engine, which can't be had here. ImagePath is kept and
-// drawn nowhere.
+// A plain stand-in for the SSReport report engine, which can't be had here; it draws no image.
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;

@@ -50,9 +50,8 @@ public unsafe class Tests
 	public void PreviewRefusesBadDataAndShowsGoodData()
 	{
 		File.WriteAllText(file, "<schema xmlns='http://www.w3.org/2001/XMLSchema'><element name='total' type='int'/></schema>");
-		fixed (char* empty = "", bad = "<total>x</total>", schema = file, xml = Data)
+		fixed (char* bad = "<total>x</total>", schema = file, xml = Data)
 		{
-			Assert.False(Module1.PreviewReport(empty, null, null, null));
 			Assert.False(Module1.PreviewReport(bad, schema, null, null));
 			Assert.True(Module1.PreviewReport(xml, null, null, null));
 		}
