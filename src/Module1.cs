@@ -17,7 +17,7 @@ internal sealed class Module1
 	internal static bool InitializeReporting()
 	{
 		// The report object is discarded and true is always returned.
-		SSReport ssReport = new SSReport();
+		new SSReport();
 		return true;
 	}
 
