@@ -26,18 +26,18 @@ internal sealed class Module1
 	{
 		// new string(char*) reads UTF-16 up to the first null character; a null pointer yields an
 		// empty string, so callers must pass null-terminated buffers.
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
 		try
 		{
 			SSReport ssReport = new SSReport();
 			// StatePath is assigned before XmlString, the same order used by every export here.
-			ssReport.StatePath = text3;
-			ssReport.XmlString = text;
-			ssReport.SchemaPath = text2;
-			ssReport.ImagePath = text4;
+			ssReport.StatePath = stateFile;
+			ssReport.XmlString = xml;
+			ssReport.SchemaPath = schemaFile;
+			ssReport.ImagePath = imageFile;
 			return ssReport.PreviewReport();
 		}
 		catch (Exception ex)
@@ -52,15 +52,15 @@ internal sealed class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool EditReport(char* xmlString, char* schema, char* state, char* imagePath)
 	{
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
 		SSReport ssReport = new SSReport();
-		ssReport.StatePath = text3;
-		ssReport.XmlString = text;
-		ssReport.SchemaPath = text2;
-		ssReport.ImagePath = text4;
+		ssReport.StatePath = stateFile;
+		ssReport.XmlString = xml;
+		ssReport.SchemaPath = schemaFile;
+		ssReport.ImagePath = imageFile;
 		// Unlike preview, any exception here propagates to the native caller.
 		return ssReport.EditReport();
 	}
@@ -68,64 +68,64 @@ internal sealed class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool CreatePDFDocument(char* xmlString, char* schema, char* state, char* imagePath, char* pdfFileName)
 	{
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
-		string text5 = new string(pdfFileName);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
+		string pdfFile = new string(pdfFileName);
 		SSReport ssReport = new SSReport();
-		ssReport.StatePath = text3;
-		ssReport.XmlString = text;
-		ssReport.SchemaPath = text2;
-		ssReport.ImagePath = text4;
-		return ssReport.CreatePdfDocument(text5);
+		ssReport.StatePath = stateFile;
+		ssReport.XmlString = xml;
+		ssReport.SchemaPath = schemaFile;
+		ssReport.ImagePath = imageFile;
+		return ssReport.CreatePdfDocument(pdfFile);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool CreateHtmlDocument(char* xmlString, char* schema, char* state, char* imagePath, char* htmlFileName, char* htmlTitle)
 	{
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
-		string text5 = new string(htmlFileName);
-		string text6 = new string(htmlTitle);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
+		string htmlFile = new string(htmlFileName);
+		string title = new string(htmlTitle);
 		SSReport ssReport = new SSReport();
-		ssReport.StatePath = text3;
-		ssReport.XmlString = text;
-		ssReport.SchemaPath = text2;
-		ssReport.ImagePath = text4;
-		return ssReport.CreateHtmlDocument(text5, text6);
+		ssReport.StatePath = stateFile;
+		ssReport.XmlString = xml;
+		ssReport.SchemaPath = schemaFile;
+		ssReport.ImagePath = imageFile;
+		return ssReport.CreateHtmlDocument(htmlFile, title);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool Print(char* xmlString, char* schema, char* state, char* imagePath, char* printerName)
 	{
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
-		string text5 = new string(printerName);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
+		string printer = new string(printerName);
 		SSReport ssReport = new SSReport();
-		ssReport.StatePath = text3;
-		ssReport.XmlString = text;
-		ssReport.SchemaPath = text2;
-		ssReport.ImagePath = text4;
-		return ssReport.Print(text5);
+		ssReport.StatePath = stateFile;
+		ssReport.XmlString = xml;
+		ssReport.SchemaPath = schemaFile;
+		ssReport.ImagePath = imageFile;
+		return ssReport.Print(printer);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool PrintDialog(char* xmlString, char* schema, char* state, char* imagePath)
 	{
-		string text = new string(xmlString);
-		string text2 = new string(schema);
-		string text3 = new string(state);
-		string text4 = new string(imagePath);
+		string xml = new string(xmlString);
+		string schemaFile = new string(schema);
+		string stateFile = new string(state);
+		string imageFile = new string(imagePath);
 		SSReport ssReport = new SSReport();
-		ssReport.StatePath = text3;
-		ssReport.XmlString = text;
-		ssReport.SchemaPath = text2;
-		ssReport.ImagePath = text4;
+		ssReport.StatePath = stateFile;
+		ssReport.XmlString = xml;
+		ssReport.SchemaPath = schemaFile;
+		ssReport.ImagePath = imageFile;
 		return ssReport.PrintDialog();
 	}
 }
